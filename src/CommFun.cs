@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using System.Text.RegularExpressions;
-using Bg_Scripts;
 
 namespace service_Manage
 {

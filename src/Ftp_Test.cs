@@ -45,9 +45,9 @@ namespace service_Manage
             ftpManage = new FtpManage(txt_服务器IP.Text.Trim(), txt_user.Text, txt_password.Text);
 
             //上传原名
-            string fileName = txt_上传_本地文件全路径.Text.Substring(txt_上传_本地文件全路径.Text.LastIndexOf("\\") + 1);
-            //本机待上传文件所在的目录
-            string str_isFilePath = txt_上传_本地文件全路径.Text.Substring(0, txt_上传_本地文件全路径.Text.LastIndexOf("\\"));
+            string fileName = System.IO.Path.GetFileName(txt_上传_本地文件全路径.Text);
+            //本机待上传文件所在的目录(带结尾的分隔符)
+            string str_isFilePath = txt_上传_本地文件全路径.Text.Substring(0, txt_上传_本地文件全路径.Text.Length - fileName.Length);
 
             ftpManage.Do_上传(str_isFilePath, fileName, txt_ftpPath.Text, fileName, ref backgroundWorker_上传);
         }

@@ -70,7 +70,7 @@ namespace service_Manage
                     strSqlType = "(查询SQL 0行?) ";
                 if (SqlType == SqlLogType.OK_Query)
                     strSqlType = "(查询SQL) ";
-                if (SqlType == SqlLogType.Error_Sql)
+                if (SqlType == SqlLogType.Error)
                     strSqlType = "(错误SQL) ";
 
                 string str1 = strSqlType + StackTraceInf();
@@ -99,7 +99,7 @@ namespace service_Manage
                 string strWriteTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ");
 
                 string sMsgInfo = "【  】  "+ strWriteTime;
-                if (SqlType == SqlLogType.Error_Sql)
+                if (SqlType == SqlLogType.Error)
                     sMsgInfo += new String('*', 80) + " (错误SQL)\r\n";
                 if (SqlType == SqlLogType.OK_Edit)
                     sMsgInfo += new String('-', 80) + " (增删改SQL)\r\n";

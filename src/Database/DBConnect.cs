@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using base_db;
 
 namespace service_Manage.Database
 {
@@ -136,7 +135,7 @@ namespace service_Manage.Database
 
         public void BeginTransaction()
         {
-            dbFunction._isDoing_事务 = true;
+            this._isDoing_事务 = true;
             if (this.dbConnectBase.State != ConnectionState.Open)
             {
                 this.dbConnectBase.Open();
@@ -148,7 +147,7 @@ namespace service_Manage.Database
         public void Commit()
         {
             this.dbTransactionBase.Commit();
-            dbFunction._isDoing_事务 = false;
+            this._isDoing_事务 = false;
             this.CloseConnect();
         }
 
@@ -162,7 +161,7 @@ namespace service_Manage.Database
             this.dbTransactionBase.Rollback();
             SaveLog.Write_Sql("[执行SQL异常-回滚]信息：" + ex.Message + "\r\n" + ex.StackTrace, SqlLogType.Error);
 
-            dbFunction._isDoing_事务 = false;
+            this._isDoing_事务 = false;
             this.CloseConnect();
         }
 
