@@ -100,7 +100,7 @@ namespace service_Manage
                     myProcess.StartInfo.FileName = rarExePath;
                     myProcess.StartInfo.Arguments = cmdTxt;
                     myProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    if (rarPath != "") myProcess.StartInfo.WorkingDirectory = rarPath;
+                    if (rarPath != "") myProcess.StartInfo.WorkingDirectory = rarPath.Replace('\\', Path.DirectorySeparatorChar);
                     myProcess.Start();
                     myProcess.WaitForExit();
                     if (myProcess.HasExited) state = true;
@@ -133,7 +133,9 @@ namespace service_Manage
             if (!File.Exists(str_解压主文件名)) return false;
 
             bool state = false;
-            unRarFiles_Path = formatargs(unRarFiles_Path);
+            string str_解压目录 = unRarFiles_Path.Replace('\\', Path.DirectorySeparatorChar);
+            // The trailing '\' is doubled so that it does not escape the closing quote.
+            unRarFiles_Path = formatargs(unRarFiles_Path + "\\");
             rarName = formatargs(rarName);
             try
             {
@@ -148,7 +150,7 @@ namespace service_Manage
                     myProcess.StartInfo.FileName = rarExePath;
                     myProcess.StartInfo.Arguments = cmdTxt;
                     myProcess.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    if (unRarFiles_Path != "") myProcess.StartInfo.WorkingDirectory = unRarFiles_Path;
+                    if (str_解压目录 != "") myProcess.StartInfo.WorkingDirectory = str_解压目录;
                     myProcess.Start();
                     myProcess.WaitForExit();
                     if (myProcess.HasExited) state = true;

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using service_Manage.Database;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace service_Manage.Tests
+{
+    /// <summary>
+    /// Drives the program's windows as a user would: clicks their buttons, and answers the modal
+    /// message boxes, save dialogs and other windows they open.
+    /// </summary>
+    static class Ui
+    {
+        public static readonly List<string> Messages = new List<string>();
+        /// <summary>The answer to OK/Cancel message boxes.</summary>
+        public static DialogResult Answer = DialogResult.OK;
+        /// <summary>The file name typed into a save dialog.</summary>
+        public static string SaveAs;
+        /// <summary>Handles any other modal window once it is shown.</summary>
+        public static Action<Form> OnDialog;
+
+        static System.Windows.Forms.Timer timer;
+        static readonly HashSet<Form> handled = new HashSet<Form>();
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public static void Reset()
+        {
+            Messages.Clear();
+            handled.Clear();
+            Answer = DialogResult.OK;
+            SaveAs = null;
+            OnDialog = null;
+            if (timer != null)
+            {
+                timer.Dispose();
+            }
+            timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += Tick;
+            timer.Start();
+        }
+
+        static void Tick(object sender, EventArgs e)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!f.Visible || !f.Modal || handled.Contains(f))
+                {
+                    continue;
+                }
+                handled.Add(f);
+                string type = f.GetType().Name;
+                if (type == "MessageBoxForm")
+                {
+                    Messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
+                    MessageBoxButtons buttons = (MessageBoxButtons)f.GetType().GetField("msgbox_buttons", Any).GetValue(f);
+                    f.DialogResult = buttons == MessageBoxButtons.OK ? DialogResult.OK : Answer;
+                }
+                else if (type == "DialogForm")
+                {
+                    object dialog = f.GetType().GetField("owner", Any).GetValue(f);
+                    Get<ComboBox>(dialog, "fileNameComboBox").Text = SaveAs;
+                    Get<Button>(dialog, "openSaveButton").PerformClick();
+                }
+                else if (OnDialog != null)
+                {
+                    OnDialog(f);
+                }
+            }
+        }
+
+        public static T Get<T>(object owner, string field)
+        {
+            Type t = owner.GetType();
+            while (t.GetField(field, Any) == null)
+            {
+                t = t.BaseType;
+            }
+            return (T)t.GetField(field, Any).GetValue(owner);
+        }
+
+        public static void Click(object form, string button)
+        {
+            Get<Button>(form, button).PerformClick();
+        }
+
+        public static void SetText(object form, string textBox, string text)
+        {
+            Get<Control>(form, textBox).Text = text;
+        }
+
+        /// <summary>Lets the window work (background workers, timers) until the condition holds.</summary>
+        public static void WaitFor(Func<bool> condition, int seconds = 60)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("the window did not get there in " + seconds + " s; messages: " + string.Join(" | ", Messages));
+                }
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        public static T Open<T>() where T : Form, new()
+        {
+            T form = new T();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+    }
+
+    /// <summary>
+    /// The SQL Server stand-in through the program's own DBConnect, on the default server ".".
+    /// </summary>
+    static class Db
+    {
+        public static DBConnect Connect(string database)
+        {
+            ConnectMsg msg = new ConnectMsg();
+            msg.sServerName = global_Set.sServerName;
+            msg.str_数据库实例名 = global_Set.str_实例名或端口号;
+            msg.sLoginName = global_Set.sLoginName;
+            msg.sPassword = global_Set.sPassword;
+            msg.sIniDataBase = database;
+            DBConnect db = new DBConnect();
+            if (!db.IniConnect(msg))
+            {
+                throw new InvalidOperationException(db.sErrMsg);
+            }
+            return db;
+        }
+
+        /// <summary>A new database with a table t(id, name) of the given rows.</summary>
+        public static string Create(string prefix, params string[] names)
+        {
+            string database = prefix + DateTime.Now.ToString("HHmmssfff");
+            Connect("master").ExecuteSQL("create database " + database);
+            DBConnect db = Connect(database);
+            db.ExecuteSQL("create table t (id int identity(1,1) primary key, name nvarchar(50))");
+            foreach (string name in names)
+            {
+                db.ExecuteSQL("insert into t(name) values ('" + name + "')");
+            }
+            return database;
+        }
+
+        public static string Names(string database)
+        {
+            System.Data.DataSet ds = Connect(database).GetDataSet("select name from t order by id");
+            return ds == null ? "" : string.Join(",", ds.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
+        }
+    }
+}
