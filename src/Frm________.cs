@@ -611,6 +611,7 @@ namespace service_Manage
         }
         private void btn_手工下载备份_EnabledChanged(object sender, EventArgs e)
         {
+            if (!Enabled) return;   //显示模式对话框时(Mono 下)本窗体被禁用，按钮状态不变
             panel_下载进度.Visible = !btn_手工下载备份.Enabled;
         }
         /// <summary>
@@ -670,6 +671,7 @@ namespace service_Manage
 
         private void btn_从互联网还原_EnabledChanged(object sender, EventArgs e)
         {
+            if (!Enabled) return;   //显示模式对话框时(Mono 下)本窗体被禁用，按钮状态不变
             if (!btn_从互联网还原.Enabled)
             {
                 panel_下载进度.Visible = true;
@@ -710,7 +712,7 @@ namespace service_Manage
             else
             {
                 if (dgv_云文件列表.CurrentRow.Index >= 0)
-                    dgv_云文件列表.Rows.RemoveAt(dgv_云文件列表.CurrentRow.Index);
+                    ((DataRowView)dgv_云文件列表.CurrentRow.DataBoundItem).Delete();   //从数据源删除(Mono 下 Rows.RemoveAt 删掉的是另一行)
                 MessageBox.Show("删除备份成功");
             }
             btn_删除备份.Enabled = true;

@@ -103,6 +103,8 @@ namespace service_Manage
         }
         private void _backgroundWorker_上传_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            // A reused worker must not run this transfer again with the next one.
+            _backgroundWorker_上传.DoWork -= _backgroundWorker_上传_DoWork;
             // The worker must be attached before fileUpload starts; otherwise no progress is
             // reported and cancel is ignored.
             client_上传 = new FileClient.FtpClient(this._ftpIP, this._ftpUser, this._ftpPassWord);
@@ -164,6 +166,7 @@ namespace service_Manage
         }
         private void _backgroundWorker_下载_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            _backgroundWorker_下载.DoWork -= _backgroundWorker_下载_DoWork;
             client_下载 = new FileClient.FtpClient(this._ftpIP,this._ftpUser,this._ftpPassWord);
             client_下载.Set_BackgroundWorker(_backgroundWorker_下载);
             _return_Err = client_下载.fileDownload(this._localPath, this._localFileName, this._ftpPath, this._ftpFileName);

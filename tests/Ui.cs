@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -118,11 +119,12 @@ namespace service_Manage.Tests
     }
 
     /// <summary>
-    /// The SQL Server stand-in through the program's own DBConnect, on the default server ".".
+    /// Test data on the SQL Server stand-in, on connections of the test's own that are closed at
+    /// once, so that a test leaves no session in a database.
     /// </summary>
     static class Db
     {
-        public static DBConnect Connect(string database)
+        public static SqlConnection Open(string database)
         {
             ConnectMsg msg = new ConnectMsg();
             msg.sServerName = global_Set.sServerName;
@@ -130,32 +132,44 @@ namespace service_Manage.Tests
             msg.sLoginName = global_Set.sLoginName;
             msg.sPassword = global_Set.sPassword;
             msg.sIniDataBase = database;
-            DBConnect db = new DBConnect();
-            if (!db.IniConnect(msg))
+            SqlConnection connection = new SqlConnection(msg.getConnectString() + ";Pooling=false");
+            connection.Open();
+            return connection;
+        }
+
+        public static object Scalar(string database, string sql)
+        {
+            using (SqlConnection connection = Open(database))
             {
-                throw new InvalidOperationException(db.sErrMsg);
+                return new SqlCommand(sql, connection).ExecuteScalar();
             }
-            return db;
         }
 
         /// <summary>A new database with a table t(id, name) of the given rows.</summary>
         public static string Create(string prefix, params string[] names)
         {
             string database = prefix + DateTime.Now.ToString("HHmmssfff");
-            Connect("master").ExecuteSQL("create database " + database);
-            DBConnect db = Connect(database);
-            db.ExecuteSQL("create table t (id int identity(1,1) primary key, name nvarchar(50))");
+            Scalar("master", "create database " + database);
+            Scalar(database, "create table t (id int identity(1,1) primary key, name nvarchar(50))");
             foreach (string name in names)
             {
-                db.ExecuteSQL("insert into t(name) values ('" + name + "')");
+                Scalar(database, "insert into t(name) values ('" + name + "')");
             }
             return database;
         }
 
         public static string Names(string database)
         {
-            System.Data.DataSet ds = Connect(database).GetDataSet("select name from t order by id");
-            return ds == null ? "" : string.Join(",", ds.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
+            using (SqlConnection connection = Open(database))
+            using (SqlDataReader reader = new SqlCommand("select name from t order by id", connection).ExecuteReader())
+            {
+                List<string> names = new List<string>();
+                while (reader.Read())
+                {
+                    names.Add(reader.GetString(0));
+                }
+                return string.Join(",", names);
+            }
         }
     }
 }

@@ -32,6 +32,17 @@ class DosFS(AbstractedFS):
             yield (line + "\r\n").encode(self.cmd_channel.encoding, self.cmd_channel.unicode_errors)
 
 
+class Handler(FTPHandler):
+    def ftp_SIZE(self, path):
+        # SIZE is answered in ASCII mode too, as the original servers do; the client asks for it
+        # without switching to binary first.
+        kept, self._current_type = self._current_type, "i"
+        try:
+            return FTPHandler.ftp_SIZE(self, path)
+        finally:
+            self._current_type = kept
+
+
 def main():
     port = int(sys.argv[1]) if len(sys.argv) > 1 else 2121
     with open(os.path.join(HERE, "accounts.json"), encoding="utf-8") as f:
@@ -42,7 +53,7 @@ def main():
             home = os.path.join(HERE, "data", s["FTP账号"])
             os.makedirs(home, exist_ok=True)
             authorizer.add_user(s["FTP账号"], s["密码"], home, perm="elradfmw")
-    handler = FTPHandler
+    handler = Handler
     handler.authorizer = authorizer
     handler.abstracted_fs = DosFS
     handler.passive_ports = range(30000, 30100)

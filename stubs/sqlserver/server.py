@@ -439,6 +439,15 @@ class Session:
         self.db.create_function("db_id", 0, lambda: db_id(self.database))
         self.db.create_function("db_name", 0, lambda: self.database)
 
+    def alive(self):
+        """False once the client has closed its end, before this session's thread has seen it."""
+        try:
+            return self.sock.recv(1, socket.MSG_PEEK | socket.MSG_DONTWAIT) != b""
+        except BlockingIOError:
+            return True
+        except OSError:
+            return False
+
     def close(self):
         if self.db is not None:
             self.db.close()
@@ -532,7 +541,7 @@ class Session:
 
     def refresh_system_views(self):
         with LOCK:
-            procs = [(s.spid, db_id(s.database), s.login) for s in SESSIONS.values()]
+            procs = [(s.spid, db_id(s.database), s.login) for s in SESSIONS.values() if s is self or s.alive()]
         dbs = []
         for n in db_names():
             p = db_path(n)
@@ -582,7 +591,7 @@ class Session:
                 raise SqlError(3241, "The media family on device '%s' is incorrectly formed. SQL Server cannot process this media family." % path)
         real = find_db(name) or name
         with LOCK:
-            busy = [s for s in SESSIONS.values() if s is not self and (s.database or "").lower() == real.lower()]
+            busy = [s for s in SESSIONS.values() if s is not self and (s.database or "").lower() == real.lower() and s.alive()]
         if busy or (self.database or "").lower() == real.lower():
             raise SqlError(3101, "Exclusive access could not be obtained because the database is in use.")
         shutil.copyfile(path, db_path(real))
