@@ -117,7 +117,8 @@ class Column:
         self.table, self.key, self.identity = table, key, identity
 
     def metadata(self):
-        flags = 0x0001 | (0x0010 if self.identity else 0) | (0x0004 if self.table and not self.identity else 0)
+        # updatability "unknown" (0x0008), as SQL Server marks table columns; 0 is read-only
+        flags = 0x0001 | (0x0010 if self.identity else 0) | (0x0008 if self.table and not self.identity else 0)
         head = struct.pack("<IH", 0, flags)
         k = self.kind
         if k == "int":
@@ -362,7 +363,12 @@ def dt_text(raw):
     else:
         days, ticks = struct.unpack("<iI", raw)
         v = datetime.datetime(1900, 1, 1) + datetime.timedelta(days=days, milliseconds=round(ticks * 10 / 3))
-    return v.strftime("%Y-%m-%d %H:%M:%S.%f")[:-3]
+    return dt_store(v)
+
+
+def dt_store(v):
+    """A parameter's datetime as SQLite keeps it: the form that a literal '2014-12-18 10:30:00' has."""
+    return v.strftime("%Y-%m-%d %H:%M:%S.%f")[:-3] if v.microsecond else v.strftime("%Y-%m-%d %H:%M:%S")
 
 
 def dt2_text(t, scale, raw):
@@ -372,7 +378,7 @@ def dt2_text(t, scale, raw):
     ticks = int.from_bytes(raw[:tlen], "little") if t != 0x28 else 0
     days = int.from_bytes(raw[tlen:tlen + 3], "little")
     v = datetime.datetime(1, 1, 1) + datetime.timedelta(days=days, microseconds=ticks * 10 ** (6 - scale) if scale <= 6 else ticks // 10 ** (scale - 6))
-    return v.strftime("%Y-%m-%d %H:%M:%S.%f")[:-3]
+    return dt_store(v)
 
 
 # ---------------------------------------------------------------- SQL
@@ -406,7 +412,7 @@ def to_sqlite(sql, session):
     """The few T-SQL forms the program and its tests send, in SQLite's words."""
     sql = re.sub(r"(?i)\bmaster\s*\.\s*(dbo\s*)?\.\s*", "", sql)
     sql = re.sub(r"(?i)\bdbo\s*\.\s*", "", sql)
-    sql = re.sub(r"(?i)@@identity", "last_insert_rowid()", sql)
+    sql = re.sub(r"(?i)@@identity", "nullif(last_insert_rowid(), 0)", sql)
     sql = re.sub(r"(?i)@@spid", str(session.spid), sql)
     sql = re.sub(r"(?i)\bgetdate\s*\(\s*\)", "datetime('now','localtime')", sql)
     sql = re.sub(r"(?i)\bint\s+identity\s*\(\s*\d+\s*,\s*\d+\s*\)(\s+not\s+null)?\s+primary\s+key",
@@ -507,8 +513,6 @@ class Session:
                 return done(more, cur.rowcount if cur.rowcount >= 0 else 0)
             rows = [] if self.fmtonly else cur.fetchall()
         except sqlite3.Error as e:
-            if os.environ.get("STANDIN_DEBUG"):
-                print("sqlite error:", e, "in:", sql, flush=True)
             raise sqlite_error(e)
         names = [d[0] for d in cur.description]
         table = base_table(sql)
