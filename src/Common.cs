@@ -178,10 +178,9 @@ namespace service_Manage
         }
 
         /// <summary>
-        /// 连接 master 执行备份或还原语句(参数 @dbName, @fileName)
+        /// 连接 master 数据库的连接串
         /// </summary>
-        private static string Do_执行SQL(string sServerName, string sPort, string sLoginName, string sPassword,
-            string str_Sql, string str_数据库名称, string str_文件名)
+        internal static string get_master连接串(string sServerName, string sPort, string sLoginName, string sPassword)
         {
             Database.ConnectMsg pConn = new Database.ConnectMsg();
             pConn.sServerName = sServerName;
@@ -189,9 +188,18 @@ namespace service_Manage
             pConn.sLoginName = sLoginName;
             pConn.sPassword = sPassword;
             pConn.sIniDataBase = "master";
+            return pConn.getConnectString();
+        }
+
+        /// <summary>
+        /// 连接 master 执行备份或还原语句(参数 @dbName, @fileName)
+        /// </summary>
+        private static string Do_执行SQL(string sServerName, string sPort, string sLoginName, string sPassword,
+            string str_Sql, string str_数据库名称, string str_文件名)
+        {
             try
             {
-                using (SqlConnection conn = new SqlConnection(pConn.getConnectString()))
+                using (SqlConnection conn = new SqlConnection(get_master连接串(sServerName, sPort, sLoginName, sPassword)))
                 {
                     conn.Open();
                     SqlCommand cmd = new SqlCommand(str_Sql, conn);

@@ -45,14 +45,9 @@ namespace service_Manage
         /// <param name="sServerName">服务器名(含实例名或端口号)</param>
         public static string Do_终止所有的数据库连接(string sServerName, string sLoginName, string sPassword, string str_数据库名称)
         {
-            Database.ConnectMsg pConn = new Database.ConnectMsg();
-            pConn.sServerName = sServerName;
-            pConn.sLoginName = sLoginName;
-            pConn.sPassword = sPassword;
-            pConn.sIniDataBase = "master";
             try
             {
-                using (SqlConnection conn = new SqlConnection(pConn.getConnectString()))
+                using (SqlConnection conn = new SqlConnection(Common.get_master连接串(sServerName, "", sLoginName, sPassword)))
                 {
                     conn.Open();
                     List<int> lst_spid = new List<int>();

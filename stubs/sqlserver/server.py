@@ -66,9 +66,7 @@ def b_varchar(s):
 
 
 def envchange(kind, new, old):
-    if kind == 7:
-        body = struct.pack("<B", kind) + struct.pack("<B", len(new)) + new + b"\x00"
-    elif kind == 8:
+    if kind in (7, 8):
         body = struct.pack("<B", kind) + struct.pack("<B", len(new)) + new + b"\x00"
     elif kind in (9, 10):
         body = struct.pack("<B", kind) + b"\x00" + struct.pack("<B", len(old)) + old
@@ -687,7 +685,6 @@ class Handler(socketserver.BaseRequestHandler):
         self.send(head + b"\xff" + body)
 
     def login(self, data):
-        r = Reader(data)
         fields = {}
         tds_version = struct.unpack("<I", data[4:8])[0]
         self.packet_size = max(512, min(32767, struct.unpack("<I", data[8:12])[0] or 4096))
@@ -723,8 +720,8 @@ class Handler(socketserver.BaseRequestHandler):
     def request_(self, kind, data):
         r = Reader(data)
         total = struct.unpack("<I", data[:4])[0] if len(data) >= 4 else 0
-        if kind in (0x01, 0x03, 0x0E) and 4 <= total <= len(data) and total >= 4:
-            r.pos = total
+        if kind in (0x01, 0x03, 0x0E) and 4 <= total <= len(data):
+            r.pos = total   # past ALL_HEADERS
         try:
             if kind == 0x01:
                 self.send(self.batch(r.take(len(data)).decode("utf-16-le"), {}))
