@@ -90,6 +90,10 @@ namespace service_Manage
             }
             foreach (CloudServerInfo cs in lst)
             {
+                if (cs.int_是否开启 != 1)   //与备份相同，只查看开启的备份服务器
+                {
+                    continue;
+                }
                 string[] fileList = null;
                 FtpManage ftp = new FtpManage(cs.str_备份服务器IP, cs.str_Ftp账号, cs.str_Ftp密码);
                 string str_Err = ftp.Do_获取服务器文件列表(global_Set._ftpPath + str_卡号 + global_Set._ftpPath, true, ref fileList);

@@ -132,6 +132,9 @@ namespace service_Manage.Tests
             DataTable table = Common.Cloud_查看("10001", "wrong", "", ref err);
             Assert.Equal("密码错误", err);
             Assert.Equal(0, table.Rows.Count);
+            // 20002's second server is switched off and holds no folder: it is not asked
+            Common.Cloud_查看("20002", "pw20002", "", ref err);
+            Assert.DoesNotContain("备份服务器(4)", err);
 
             Assert.Equal("未找到指定的备份服务器信息", Common.Cloud_删除("10001", "pw10001", 99, "a.rar"));
             Assert.Contains("(550)", Common.Cloud_删除("10001", "pw10001", 1, "no_such_backup.rar"));
