@@ -206,11 +206,7 @@ namespace service_Manage.Tests
             DataGridView grid = Query(form, enum_日期条件.全部);
             Choose(grid, database);
             Database.DBConnect other = new Database.DBConnect();
-            Database.ConnectMsg msg = new Database.ConnectMsg();
-            msg.sServerName = ".";
-            msg.sLoginName = "sa";
-            msg.sIniDataBase = database;
-            Assert.True(other.IniConnect(msg));
+            Assert.True(other.IniConnect(Db.Msg(database)));
             Func<int> sessions = () => Convert.ToInt32(Db.Scalar("master", "select count(*) from sysprocesses where dbid = db_id('" + database + "')"));
             Assert.Equal(1, sessions());
 

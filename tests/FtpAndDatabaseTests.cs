@@ -68,13 +68,8 @@ namespace service_Manage.Tests
 
         static DBConnect Connect(string database)
         {
-            ConnectMsg msg = new ConnectMsg();
-            msg.sServerName = ".";
-            msg.sLoginName = "sa";
-            msg.sPassword = "";
-            msg.sIniDataBase = database;
             DBConnect db = new DBConnect();
-            Assert.True(db.IniConnect(msg), db.sErrMsg);
+            Assert.True(db.IniConnect(Db.Msg(database)), db.sErrMsg);
             return db;
         }
 
@@ -129,11 +124,8 @@ namespace service_Manage.Tests
         public void DBConnect_reports_a_refused_login_an_unknown_database_and_a_bad_statement()
         {
             DBConnect db = new DBConnect();
-            ConnectMsg msg = new ConnectMsg();
-            msg.sServerName = ".";
-            msg.sLoginName = "sa";
+            ConnectMsg msg = Db.Msg("master");
             msg.sPassword = "wrong";
-            msg.sIniDataBase = "master";
             Assert.False(db.IniConnect(msg));
             Assert.Contains("Login failed for user 'sa'.", db.sErrMsg);
             msg.sPassword = "";

@@ -124,7 +124,8 @@ namespace service_Manage.Tests
     /// </summary>
     static class Db
     {
-        public static SqlConnection Open(string database)
+        /// <summary>The program's connection settings for the database.</summary>
+        public static ConnectMsg Msg(string database)
         {
             ConnectMsg msg = new ConnectMsg();
             msg.sServerName = global_Set.sServerName;
@@ -132,7 +133,12 @@ namespace service_Manage.Tests
             msg.sLoginName = global_Set.sLoginName;
             msg.sPassword = global_Set.sPassword;
             msg.sIniDataBase = database;
-            SqlConnection connection = new SqlConnection(msg.getConnectString() + ";Pooling=false");
+            return msg;
+        }
+
+        public static SqlConnection Open(string database)
+        {
+            SqlConnection connection = new SqlConnection(Msg(database).getConnectString() + ";Pooling=false");
             connection.Open();
             return connection;
         }
