@@ -114,9 +114,8 @@ namespace service_Manage
             {
                 for (int i = 0; i < dgv_Main.Rows.Count; i++)
                 {
-                    // A null key cell throws on ToString, and the catch turns the whole sum into
-                    // -1.
-                    if (dgv_Main.Rows[i].Cells[FindColumn].Value.ToString() == FindValue )
+                    // A null key cell, as in the new row at the end, compares as an empty string.
+                    if (DataType.string_from_obj(dgv_Main.Rows[i].Cells[FindColumn].Value) == FindValue )
                     {
                         d_Sum += DataType.decimal_from_obj(dgv_Main.Rows[i].Cells[ColumnName].Value);
                     }
@@ -668,9 +667,14 @@ namespace service_Manage
             string varr = string.Empty;
             int count = 0;
             bool flag = false;
+            bool done = false;
             string s_转换后SQL = reg.Replace(s,
                             (m) =>
                             {
+                                // Only this CASE, up to its END, is converted. What follows its
+                                // END, such as an outer CASE's WHEN, ELSE and END or a name like
+                                // WeekEnd, is left as it is.
+                                if (done) return m.Value;
                                 switch (m.Groups["var"].Value.ToLower())
                                 {
                                     case "case":
@@ -691,6 +695,7 @@ namespace service_Manage
                                         flag = true;
                                         return ", " + m.Groups["opt"].Value;
                                     default:
+                                        done = true;
                                         if (!flag)
                                             return ", null" + new string(')', count);
                                         return new string(')', count);
@@ -785,8 +790,8 @@ namespace service_Manage
         {
             string value = match.Value;
             value = Regex.Replace(value, @"left", "substr", RegexOptions.IgnoreCase);
-            // Every comma in the match gets ",0," inserted. substr in SQLite counts from 1.
-            value = Regex.Replace(value, @",", ",0,");
+            // Every comma in the match gets ",1," inserted, since substr in SQLite counts from 1.
+            value = Regex.Replace(value, @",", ",1,");
             return value;
         }
 

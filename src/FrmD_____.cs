@@ -53,9 +53,11 @@ namespace service_Manage
                 this.DialogResult = DialogResult.None;
                 return;
             }
-            if (this.txt_新海卡号.Text.Contains(","))
+            // The multi-account settings keep the cards and the passwords as comma-separated
+            // lists, so neither may contain a comma.
+            if (this.txt_新海卡号.Text.Contains(",") || this.txt_新海密码.Text.Contains(","))
             {
-                MessageBox.Show("新海卡号不能包含逗号等字符");
+                MessageBox.Show("新海卡号、密码不能包含逗号等字符");
                 this.DialogResult = DialogResult.None;
                 return;
             }

@@ -37,6 +37,7 @@ namespace service_Manage
             //保存到文件。
             if (!global_Set.SaveAll_LocalSetting())
             {
+                global_Set.Cloud_用户安全密码 = txt_原密码.Text;   //没有保存，仍用原密码
                 MessageBox.Show("保存密码失败。");
                 return;
             }

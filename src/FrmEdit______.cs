@@ -392,6 +392,21 @@ namespace service_Manage {
             return true;
         }
         private void btn_确定_Click(object sender, EventArgs e) {
+            //检查多账号中的 所有 数据库名称是否正确。
+            string strError = "";
+            // This check runs before saving, so nothing is written when it rejects. It runs over
+            // the grid rows whichever tab is selected.
+            for (int i = 0; i < dgv_多账号.Rows.Count; i++) {
+                string s_卡号 = DataType.string_from_obj(dgv_多账号.Rows[i].Cells["账号"].Value);
+                string s_数据库 = DataType.string_from_obj(dgv_多账号.Rows[i].Cells["数据库名称"].Value).Trim();
+                if (s_数据库 == "" || s_数据库.Contains("__ini__")) {
+                    strError += "\r\n新海卡号: " + s_卡号 + " 所对应的数据库名称不正确。";
+                }
+            }
+            if (strError != "") {
+                MessageBox.Show(strError);
+                return;
+            }
             bool b_保存 = false;
             if (tab_单或多账号.SelectedTab == tabPage_多账号设置) {
                 // Multi mode needs at least two rows; a single account belongs on the
@@ -410,8 +425,8 @@ namespace service_Manage {
                     str_密码 += "," + DataType.string_from_obj(dgv_多账号.Rows[i].Cells["密码"].Value);
                     string s_数据库 = DataType.string_from_obj(dgv_多账号.Rows[i].Cells["数据库名称"].Value).Trim();
                     if (s_数据库 == "") {
-                        // A blank name is saved as "__ini__", which the check below then reports
-                        // as an incorrect name.
+                        // The check above has already refused a blank name, so "__ini__" is
+                        // not saved from here.
                         s_数据库 = "__ini__";
                     }
                     str_数据库 += "," + s_数据库;
@@ -419,21 +434,6 @@ namespace service_Manage {
                 b_保存 = Save_本地配置文件(str_卡号, str_密码, str_数据库);
             } else {
                 b_保存 = Save_本地配置文件(txt_新海卡号.Text, txt_新海密码.Text);
-            }
-            //检查多账号中的 所有 数据库名称是否正确。
-            string strError = "";
-            // This check runs after saving, so the settings are already written when it rejects.
-            // It also runs over the grid rows whichever tab is selected.
-            for (int i = 0; i < dgv_多账号.Rows.Count; i++) {
-                string s_卡号 = DataType.string_from_obj(dgv_多账号.Rows[i].Cells["账号"].Value);
-                string s_数据库 = DataType.string_from_obj(dgv_多账号.Rows[i].Cells["数据库名称"].Value);
-                if (s_数据库 == "" || s_数据库.Contains("__ini__")) {
-                    strError += "\r\n新海卡号: " + s_卡号 + " 所对应的数据库名称不正确。";
-                }
-            }
-            if (strError != "") {
-                MessageBox.Show(strError);
-                return;
             }
             if (!b_保存) {
                 // btn_确定 has no DialogResult of its own, so None keeps the dialog open for another

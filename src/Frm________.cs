@@ -591,6 +591,12 @@ namespace service_Manage
             }
             string str_密码 = get_卡号对应的密码(str_卡号);
             _err_下载 = Common.Cloud_下载(str_卡号, str_密码, int_服务器ID, str_文件名, str_本地保存文件名, ref _backWork_下载进度);
+            if (_err_下载 != "")   //下载没有开始
+            {
+                MessageBox.Show(_err_下载);
+                panel_下载进度.Visible = false;
+                btn_手工下载备份.Enabled = true;
+            }
         }
         private void _backWork_下载进度_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
@@ -598,9 +604,11 @@ namespace service_Manage
         }
         private void _backWork_下载进度_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            _err_下载 = (string)e.Result;   //下载的结果
             if (_err_下载 != "")
             {
                 MessageBox.Show(_err_下载);
+                panel_下载进度.Visible = false;
             }
             else
             {
@@ -649,6 +657,13 @@ namespace service_Manage
             {
                 Application.DoEvents();
             } while (_backWorker_还原.IsBusy == true);
+            if (_err_下载 != "")   //下载失败，不还原
+            {
+                MessageBox.Show(_err_下载);
+                panel_下载进度.Visible = false;
+                btn_从互联网还原.Enabled = true;
+                return;
+            }
             string str_错误 = Common.Cloud_还原(str_卡号, str_密码, int_服务器ID, str_文件名,
                 global_Set.Cloud_用户安全密码,
                 global_Set.sServerName, global_Set.str_实例名或端口号, global_Set.sLoginName, global_Set.sPassword,
@@ -666,6 +681,7 @@ namespace service_Manage
         }
         private void _backWorker_还原_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            _err_下载 = (string)e.Result;   //下载的结果
             panel_下载进度.Visible = false;
         }
 
@@ -844,7 +860,7 @@ namespace service_Manage
             }
             if (str_卡号 == "" || str_密码 == "")
             {
-                CommonX.Write_显示信息_换行(txt_日志_云备份, "");
+                CommonX.Write_显示信息_换行(txt_日志_云备份, temp_卡号显示 + "云备份账号、密码为空");
                 return;
             }
             if (str_数据库名称 == "__ini__")
@@ -885,7 +901,7 @@ namespace service_Manage
             DateTime temp开始时间 = DateTime.MinValue;
             if (cb_日期条件.Text == enum_日期条件.最近7天.ToString())
             {
-                temp开始时间 = DateTime.Now.AddDays(-8);
+                temp开始时间 = DateTime.Now.AddDays(-7);
             }
             if (cb_日期条件.Text == enum_日期条件.最近15天.ToString())
             {

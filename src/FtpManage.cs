@@ -26,8 +26,8 @@ namespace service_Manage
 
         /// <summary>
         /// Holds the last error text, where empty means success. After a background call it is
-        /// written only when DoWork finishes, so read it from RunWorkerCompleted, not from the
-        /// return value.
+        /// written only when DoWork finishes, and a transfer in the other direction may overwrite
+        /// it, so read RunWorkerCompleted's Result, not the return value.
         /// </summary>
         public string _return_Err = "";
 
@@ -90,15 +90,15 @@ namespace service_Manage
 
             _backgroundWorker_上传.DoWork += new System.ComponentModel.DoWorkEventHandler(_backgroundWorker_上传_DoWork);
 
-            // The fields must be set before RunWorkerAsync, because DoWork reads them on the
-            // worker thread.
+            // DoWork reads the paths from the worker's argument, not from these fields, so a
+            // transfer started in the other direction cannot overwrite them.
             this._localPath = localPath;
             this._localFileName = localFileName;
             this._ftpPath = ftpPath;
             this._ftpFileName = ftpFileName;
-            _backgroundWorker_上传.RunWorkerAsync();
+            _backgroundWorker_上传.RunWorkerAsync(new string[] { localPath, localFileName, ftpPath, ftpFileName });
             // Empty here only means the worker started. The transfer result arrives later in
-            // _return_Err.
+            // _return_Err and in RunWorkerCompleted's Result.
             return "";
         }
         private void _backgroundWorker_上传_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
@@ -109,7 +109,9 @@ namespace service_Manage
             // reported and cancel is ignored.
             client_上传 = new FileClient.FtpClient(this._ftpIP, this._ftpUser, this._ftpPassWord);
             client_上传.Set_BackgroundWorker(_backgroundWorker_上传);
-            _return_Err = client_上传.fileUpload(this._localPath + this._localFileName, this._ftpPath, this._ftpFileName);
+            string[] args = (string[])e.Argument;
+            _return_Err = client_上传.fileUpload(args[0] + args[1], args[2], args[3]);
+            e.Result = _return_Err;
         }
         /// <summary>
         /// 下载
@@ -161,7 +163,7 @@ namespace service_Manage
             this._localFileName = localFileName;
             this._ftpPath = ftpPath;
             this._ftpFileName = ftpFileName;
-            _backgroundWorker_下载.RunWorkerAsync();
+            _backgroundWorker_下载.RunWorkerAsync(new string[] { localPath, localFileName, ftpPath, ftpFileName });
             return "";
         }
         private void _backgroundWorker_下载_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
@@ -169,7 +171,9 @@ namespace service_Manage
             _backgroundWorker_下载.DoWork -= _backgroundWorker_下载_DoWork;
             client_下载 = new FileClient.FtpClient(this._ftpIP,this._ftpUser,this._ftpPassWord);
             client_下载.Set_BackgroundWorker(_backgroundWorker_下载);
-            _return_Err = client_下载.fileDownload(this._localPath, this._localFileName, this._ftpPath, this._ftpFileName);
+            string[] args = (string[])e.Argument;
+            _return_Err = client_下载.fileDownload(args[0], args[1], args[2], args[3]);
+            e.Result = _return_Err;
         }
         /// <summary>
         /// 获取文件列表

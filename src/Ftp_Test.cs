@@ -60,13 +60,13 @@ namespace service_Manage
 
         private void backgroundWorker_上传_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (ftpManage._return_Err == "")
+            if ((string)e.Result == "")
             {
                 MessageBox.Show("上传完毕");
             }
             else
             {
-                MessageBox.Show(ftpManage._return_Err);
+                MessageBox.Show((string)e.Result);
             }
         }
 
@@ -117,13 +117,13 @@ namespace service_Manage
 
         private void backgroundWorker_下载_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (ftpManage._return_Err == "")
+            if ((string)e.Result == "")
             {
                 MessageBox.Show("下载完毕");
             }
             else
             {
-                MessageBox.Show(ftpManage._return_Err);
+                MessageBox.Show((string)e.Result);
             }
         }
 

@@ -222,7 +222,7 @@ namespace service_Manage
             this.txt_password.Name = "txt_password";
             this.txt_password.Size = new System.Drawing.Size(123, 21);
             this.txt_password.TabIndex = 27;
-            this.txt_password.Text = "<FTP_PASSWORD>";
+            this.txt_password.PasswordChar = '*';
             // 
             // txt_服务器IP
             // 

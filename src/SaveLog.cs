@@ -17,6 +17,7 @@ namespace service_Manage
         {
             // Any failure, including a null message or a missing log folder, is swallowed here, so
             // writing a log line never throws into the caller.
+            MyFile_Write myFile = null;
             try
             {
                 if (sMsg.Trim() == "")
@@ -26,7 +27,7 @@ namespace service_Manage
                 string sDate = DateTime.Now.ToString("yyyyMM");
                 // The name carries the "yyyyMM" stamp, so a new file starts each month. Opening in
                 // append mode creates the file if it is absent.
-                MyFile_Write myFile = new MyFile_Write(global_Set.save_log_Path + "MyApp" + sDate + ".log", true);
+                myFile = new MyFile_Write(global_Set.save_log_Path + "MyApp" + sDate + ".log", true);
                 string strWriteTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ");
 
                 sMsg = strWriteTime + sMsg + "\r\n";
@@ -36,6 +37,10 @@ namespace service_Manage
             }
             catch
             { }
+            finally
+            {
+                try { if (myFile != null) myFile.Close(); } catch { }   //写入出错时也关闭文件
+            }
 
         }
 
@@ -55,6 +60,7 @@ namespace service_Manage
         /// <param name="SqlType">指定 sql 类型</param>
         public static void Write_Sql(string sMsg, SqlLogType SqlType)
         {
+            MyFile_Write myFile = null;
             try
             {
                 listSql.Add(sMsg);
@@ -95,7 +101,7 @@ namespace service_Manage
                 //每月创建一个文件。
                 string sDate = DateTime.Now.ToString("yyyyMM");
 
-                MyFile_Write myFile = new MyFile_Write(global_Set.save_log_Path + "MySql_" + sDate + ".log", true);
+                myFile = new MyFile_Write(global_Set.save_log_Path + "MySql_" + sDate + ".log", true);
                 string strWriteTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ");
 
                 string sMsgInfo = "【  】  "+ strWriteTime;
@@ -115,6 +121,10 @@ namespace service_Manage
             }
             catch
             { }
+            finally
+            {
+                try { if (myFile != null) myFile.Close(); } catch { }   //写入出错时也关闭文件
+            }
 
         }
 

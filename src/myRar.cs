@@ -20,11 +20,12 @@ namespace service_Manage
         #region rar.exe 调用
 
         /// <summary>
-        /// Adds quotes but escapes nothing, so the argument must not contain a double quote.
+        /// Adds quotes and doubles trailing backslashes, so that they do not escape the closing
+        /// quote. Nothing else is escaped, so the argument must not contain a double quote.
         /// </summary>
         private static string formatargs(string arg)
         {
-            string parg = "\"" + arg + "\"";
+            string parg = "\"" + arg + new string('\\', arg.Length - arg.TrimEnd('\\').Length) + "\"";
             return parg;
         }
 
@@ -89,9 +90,8 @@ namespace service_Manage
                 using (Process myProcess = new Process())
                 {
                     // -ep1 stores names relative to the source's base folder, and -r recurses into
-                    // subfolders. rarName goes in unquoted and is resolved against the working
-                    // directory set below.
-                    string cmdTxt="a -ep1 " + rarName + " " + sourceFileOrPath + " -r";
+                    // subfolders. rarName is resolved against the working directory set below.
+                    string cmdTxt="a -ep1 " + formatargs(rarName) + " " + sourceFileOrPath + " -r";
                     // An empty password adds no switch, so the archive is created without
                     // encryption.
                     if (password!="")
@@ -134,8 +134,7 @@ namespace service_Manage
 
             bool state = false;
             string str_解压目录 = unRarFiles_Path.Replace('\\', Path.DirectorySeparatorChar);
-            // The trailing '\' is doubled so that it does not escape the closing quote.
-            unRarFiles_Path = formatargs(unRarFiles_Path + "\\");
+            unRarFiles_Path = formatargs(unRarFiles_Path);
             rarName = formatargs(rarName);
             try
             {

@@ -70,9 +70,9 @@ namespace service_Manage
                 for (int i = 0; i < Enum.GetValues(myType).Length; i++)
                 {
                     string str = Enum.GetValues(myType).GetValue(i).ToString();
-                    // The value stored is the position, not the enum's numeric value. For
-                    // enum_日期条件, 最近7天 gets 0 even though its numeric value is 1.
-                    os.objs[i] = new o_Enum(i, str);
+                    // The value stored is the enum's numeric value, so SelectedValue casts back
+                    // to the member: for enum_日期条件, 最近7天 gets 1.
+                    os.objs[i] = new o_Enum(Convert.ToInt32(Enum.GetValues(myType).GetValue(i)), str);
                 }
             }
 

@@ -137,12 +137,17 @@ namespace service_Manage.Tests
             global_Set.Cloud_卡号 = flag + ",10001,20002";
             global_Set.Cloud_密码 = flag + ",pw10001,pw20002";
             global_Set.sIniDataBase = flag + ",only_one";
+            global_Set.SaveAll_LocalSetting();
             FrmEdit_云备份服务 form = Ui.Open<FrmEdit_云备份服务>();
 
             Ui.Click(form, "btn_确定");
 
             Assert.Contains("新海卡号: 10001 所对应的数据库名称不正确。", Ui.Messages.Last());
             Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            // nothing is saved
+            Assert.Equal(flag + ",only_one", global_Set.sIniDataBase);
+            global_Set.LoadAll_LocalSetting();
+            Assert.Equal(flag + ",only_one", global_Set.sIniDataBase);
             form.Close();
         }
 
@@ -164,11 +169,11 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J3_编辑卡号_refuses_a_short_card_or_password_a_comma_and_an_unrefreshed_list()
+        public void J3_编辑卡号_refuses_a_short_card_or_password_a_comma_in_either_and_an_unrefreshed_list()
         {
             Ui.Reset();
             FrmD_编辑卡号 dialog = Ui.Open<FrmD_编辑卡号>();
-            string[][] cases = { new[] { "100", "pw10001" }, new[] { "10001", "pw" }, new[] { "10,01", "pw10001" }, new[] { "10001", "pw10001" } };
+            string[][] cases = { new[] { "100", "pw10001" }, new[] { "10001", "pw" }, new[] { "10,01", "pw10001" }, new[] { "10001", "pw,10001" }, new[] { "10001", "pw10001" } };
             foreach (string[] c in cases)
             {
                 dialog.txt_新海卡号.Text = c[0];
@@ -178,7 +183,7 @@ namespace service_Manage.Tests
                 Assert.Equal(DialogResult.None, dialog.DialogResult);
             }
 
-            Assert.Equal(new[] { "卡号或密码太短", "卡号或密码太短", "新海卡号不能包含逗号等字符", "请首先刷新数据库名称。" }, Ui.Messages);
+            Assert.Equal(new[] { "卡号或密码太短", "卡号或密码太短", "新海卡号、密码不能包含逗号等字符", "新海卡号、密码不能包含逗号等字符", "请首先刷新数据库名称。" }, Ui.Messages);
             dialog.Close();
         }
 

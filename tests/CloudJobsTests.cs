@@ -135,6 +135,13 @@ namespace service_Manage.Tests
 
             Assert.Contains("下载备份成功。", Ui.Messages);
             Assert.Equal(File.ReadAllBytes(ChosenFile(grid)), File.ReadAllBytes(Ui.SaveAs));
+
+            // a backup gone from the server: the failed download is reported
+            File.Delete(ChosenFile(grid));
+            Ui.SaveAs = Path.Combine(Path.GetTempPath(), database + "_gone.rar");
+            Ui.Click(form, "btn_手工下载备份");
+            Ui.WaitFor(() => Ui.Get<Button>(form, "btn_手工下载备份").Enabled);
+            Assert.Contains("(550)", Ui.Messages.Last());
             form.Close();
         }
 
@@ -162,6 +169,14 @@ namespace service_Manage.Tests
             Ui.Click(form, "btn_从互联网还原");
             Assert.Equal("还原成功。", Ui.Messages.Last());
             Assert.Equal("a,b", Db.Names(database));
+
+            // a backup gone from the server: the failed download stops the restore
+            Db.Scalar(database, "insert into t(name) values ('d')");
+            File.Delete(ChosenFile(grid));
+            Ui.Click(form, "btn_从互联网还原");
+            Assert.Contains("(550)", Ui.Messages.Last());
+            Assert.Equal("a,b,d", Db.Names(database));
+            Assert.False(Ui.Get<Panel>(form, "panel_下载进度").Visible);
             form.Close();
         }
 

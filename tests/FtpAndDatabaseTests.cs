@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -30,12 +31,20 @@ namespace service_Manage.Tests
         {
             Ui.Reset();
             Ftp_Test form = Ui.Open<Ftp_Test>();
+            // no password is built in, and the one typed is not shown
+            Assert.Equal("", Ui.Get<TextBox>(form, "txt_password").Text);
+            Assert.Equal('*', Ui.Get<TextBox>(form, "txt_password").PasswordChar);
             Ui.SetText(form, "txt_服务器IP", "127.0.0.1:2121");
             Ui.SetText(form, "txt_user", "bak1");
             Ui.SetText(form, "txt_password", "ftp1pw");
             Ui.SetText(form, "txt_ftpPath", "\\");
             string name = "J11_" + DateTime.Now.Ticks + ".bin";
             string local = LocalFile(name, 300000);
+            int finished = 0;   // transfers that reached 100%
+            foreach (string worker in new[] { "backgroundWorker_上传", "backgroundWorker_下载" })
+            {
+                Ui.Get<BackgroundWorker>(form, worker).ProgressChanged += (s, e) => finished += e.ProgressPercentage == 100 ? 1 : 0;
+            }
 
             Ui.SetText(form, "txt_上传_本地文件全路径", local);
             Ui.Click(form, "btn_上传");
@@ -43,13 +52,18 @@ namespace service_Manage.Tests
             Assert.Equal("上传完毕", Ui.Messages[0]);
             Assert.Equal(100, Ui.Get<ProgressBar>(form, "progressBar_进度").Value);
             Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(Path.Combine(FtpData, "bak1", name)));
+            // the form's worker is used again, and runs this upload once
+            Ui.Click(form, "btn_上传");
+            Ui.WaitFor(() => Ui.Messages.Count == 2);
+            Assert.Equal(new[] { "上传完毕", "上传完毕" }, Ui.Messages);
+            Assert.Equal(2, finished);
 
             string big = LocalFile("J11_big_" + DateTime.Now.Ticks + ".bin", 5000000);
             Ui.SetText(form, "txt_上传_本地文件全路径", big);
             Ui.Click(form, "btn_上传");
             Ui.Click(form, "btn_取消上传");
-            Ui.WaitFor(() => Ui.Messages.Count == 2);
-            Assert.Equal("取消上传", Ui.Messages[1]);
+            Ui.WaitFor(() => Ui.Messages.Count == 3);
+            Assert.Equal("取消上传", Ui.Messages[2]);
 
             Ui.Click(form, "btn_获取备份列表");
             ListBox files = Ui.Get<ListBox>(form, "list_Files");
@@ -59,11 +73,34 @@ namespace service_Manage.Tests
             Directory.CreateDirectory(folder);
             Ui.SetText(form, "txt_下载_本地存放位置", folder);
             Ui.Click(form, "btn_下载");
-            Ui.WaitFor(() => Ui.Messages.Count == 3);
+            Ui.WaitFor(() => Ui.Messages.Count == 4);
 
-            Assert.Equal("下载完毕", Ui.Messages[2]);
+            Assert.Equal("下载完毕", Ui.Messages[3]);
             Assert.Equal(File.ReadAllBytes(local), File.ReadAllBytes(folder + name));
+            Ui.Click(form, "btn_下载");
+            Ui.WaitFor(() => Ui.Messages.Count == 5);
+            Assert.Equal(4, finished);
+
+            // an upload cancelled while a download runs reports its own result
+            Ui.Click(form, "btn_上传");
+            Ui.Click(form, "btn_下载");
+            Ui.Click(form, "btn_取消上传");
+            Ui.WaitFor(() => Ui.Messages.Count == 7);
+            Assert.Equal(new[] { "下载完毕", "取消上传" }.OrderBy(m => m), Ui.Messages.Skip(5).OrderBy(m => m));
             form.Close();
+        }
+
+        [Fact]
+        public void GetDirectorySize_adds_the_files_of_folders_nested_two_deep()
+        {
+            string top = "J11d_" + DateTime.Now.Ticks;
+            Directory.CreateDirectory(Path.Combine(FtpData, "bak1", top, "a", "b"));
+            File.WriteAllBytes(Path.Combine(FtpData, "bak1", top, "f.bin"), new byte[1048576]);
+            File.WriteAllBytes(Path.Combine(FtpData, "bak1", top, "a", "b", "g.bin"), new byte[2097152]);
+            decimal size = 0;
+
+            Assert.Equal("", new FileClient.FtpClient("127.0.0.1:2121", "bak1", "ftp1pw").GetDirectorySize(top + "/", ref size));
+            Assert.Equal(3m, size);
         }
 
         static DBConnect Connect(string database)
@@ -118,6 +155,13 @@ namespace service_Manage.Tests
             // the product-identity check stays in force: this database is no product's, so nothing runs
             Assert.False(db.ExecuteUpdateSQL("update p set name = 'changed'", "1", "2"));
             Assert.Equal("梨", db.GetStringValue("select name from p where id = 1"));
+
+            // each call closes its connection, so the sessions do not pile up: one, pooled, stays
+            for (int i = 0; i < 5; i++)
+            {
+                db.GetIntValue("select count(*) from p");
+            }
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar("master", "select count(*) from sysprocesses where dbid = db_id('" + db.conMsg.sIniDataBase + "')")));
         }
 
         [Fact]

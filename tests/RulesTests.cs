@@ -68,6 +68,48 @@ namespace service_Manage.Tests
         }
 
         [Fact]
+        public void The_Access_and_SQLite_conversions_keep_nested_CASE_names_with_END_and_left()
+        {
+            Assert.Equal("select IIf(a=1, IIf(b=1,1, 2), null)from t",
+                CommFun.AccessSql("select CASE WHEN a=1 THEN CASE WHEN b=1 THEN 1 ELSE 2 END END from t"));
+            Assert.Equal("select IIf(a=1, 1, 0), WeekEnd from t", CommFun.AccessSql("select CASE WHEN a=1 THEN 1 ELSE 0 END, WeekEnd from t"));
+
+            global_Set.str_单机数据库类型 = "SQLITE";
+            try
+            {
+                Assert.Equal("select substr(name,1,3) from t", CommFun.AutoConvertSql("select left(name,3) from t"));
+            }
+            finally
+            {
+                global_Set.str_单机数据库类型 = "ACCESS";
+            }
+        }
+
+        [Fact]
+        public void GetSumFrom_Dgv_sums_the_rows_of_a_key_beside_the_new_row()
+        {
+            DataGridView grid = new DataGridView();
+            grid.Columns.Add("k", "k");
+            grid.Columns.Add("v", "v");
+            grid.Rows.Add("a", 1m);
+            grid.Rows.Add("b", 2m);
+            grid.Rows.Add("a", 3m);
+
+            Assert.Equal(4m, CommFun.GetSumFrom_Dgv(grid, "v", "k", "a"));
+        }
+
+        [Fact]
+        public void myRar_packs_a_folder_given_with_a_trailing_backslash_into_a_name_with_a_space()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "rar_" + DateTime.Now.Ticks);
+            Directory.CreateDirectory(Path.Combine(folder, "in"));
+            File.WriteAllText(Path.Combine(folder, "in", "a.txt"), "a");
+
+            Assert.True(myRar.RAR(Path.Combine(folder, "in") + "\\", folder, "my backup.rar", "s3cret"));
+            Assert.True(myRar.TestRAR(Path.Combine(folder, "my backup.rar"), "s3cret"));
+        }
+
+        [Fact]
         public void Listing_lines_split_into_date_time_size_and_name()
         {
             Assert.Equal(new[] { "12-18-14", "10:30AM", "<DIR>", "10001" },
@@ -114,6 +156,7 @@ namespace service_Manage.Tests
             Func<enum_日期条件, string> kept = c =>
             {
                 condition.Text = c.ToString();
+                Assert.Equal((int)c, (int)condition.SelectedValue);
                 DataTable shown = (DataTable)filter.Invoke(form, new object[] { table });
                 return string.Join(",", Array.ConvertAll(shown.Select(), r => r["文件名"]));
             };

@@ -42,6 +42,7 @@ namespace service_Manage.Database
                 return true;
             }
             this.conMsg = conMsg1.Copy(conMsg1);
+            this.CloseConnect();   //关闭上一个连接，再建新的连接
             this.dbConnectBase = this.iMakeConnect();
             this.dbConnectBase.ConnectionString = this.conMsg.getConnectString();
             this.DbConnect1 = this.dbConnectBase;
@@ -67,10 +68,6 @@ namespace service_Manage.Database
             {
                 return;
             }
-            if (!global_Set.isAccessDatabase)
-            {
-                return;
-            }            
 
             try
             {
@@ -230,6 +227,7 @@ namespace service_Manage.Database
                 catch
                 {
                 }
+                this.CloseConnect();
 
                 if (mustThrow)
                 {
@@ -324,7 +322,7 @@ namespace service_Manage.Database
 
         public DataSet GetDataSet(string strSql, string strTableName)
         {
-            return this.GetDataSet(strSql, "", true);
+            return this.GetDataSet(strSql, strTableName, true);
         }
 
         public DataSet GetDataSet(string strSql, string strTableName, bool SpaceIsNull)
@@ -354,6 +352,7 @@ namespace service_Manage.Database
                 }
                 else
                 {
+                    dbAdapterBase.TableMappings.Add("Table", strTableName);
                     dbAdapterBase.Fill(dsSource);
                 }
 
@@ -379,6 +378,7 @@ namespace service_Manage.Database
                 {
                     throw E;
                 }
+                return dsSource;
             }
             finally
             {
@@ -431,6 +431,7 @@ namespace service_Manage.Database
                 {
                     throw E;
                 }
+                return result;
             }
             finally
             {
@@ -481,6 +482,7 @@ namespace service_Manage.Database
                 {
                     throw E;
                 }
+                return result;
             }
             finally
             {
@@ -531,6 +533,7 @@ namespace service_Manage.Database
                 {
                     throw E;
                 }
+                return result;
             }
             finally
             {
@@ -582,6 +585,7 @@ namespace service_Manage.Database
                 {
                     throw E;
                 }
+                return result;
             }
             finally
             {
@@ -633,6 +637,7 @@ namespace service_Manage.Database
                 {
                     throw E;
                 }
+                return result;
             }
             finally
             {
@@ -698,6 +703,7 @@ namespace service_Manage.Database
                 {
                     throw E;
                 }
+                return result;
             }
             finally
             {
@@ -805,7 +811,7 @@ namespace service_Manage.Database
             string sql = "Update " + tableName + " Set " + columnName + "=@" + columnName;
             sql = sql + " " + whereSQL;
 
-            SqlCommand sqlComm = new SqlCommand(sql, (SqlConnection)this.DbConnect1);
+            SqlCommand sqlComm = new SqlCommand(sql, this.DbConnect1 as SqlConnection);
             SqlParameter para = new SqlParameter("@" + columnName, columnName);
             para.Value = content;
             sqlComm.Parameters.Add(para);
@@ -817,8 +823,9 @@ namespace service_Manage.Database
                 bool result = updateDa.UpdateCommand.ExecuteNonQuery() == 1;
                 return result;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                this.SaveSqlThrow(sql, ex.Message);
                 return false;
             }
             finally

@@ -437,6 +437,8 @@ namespace FileClient
             // Stays null on any failure.
             downloadFiles = null;
             StringBuilder result = new StringBuilder();
+            WebResponse response = null;
+            StreamReader reader = null;
             try
             {
                 FtpWebRequest reqFTP = (FtpWebRequest)WebRequest.Create(new Uri(this.ftpRootURL + ftpPath));
@@ -452,8 +454,8 @@ namespace FileClient
                     reqFTP.Method = WebRequestMethods.Ftp.ListDirectoryDetails;
                 }
                 reqFTP.UseBinary = true;
-                WebResponse response = reqFTP.GetResponse();
-                StreamReader reader = new StreamReader(response.GetResponseStream());
+                response = reqFTP.GetResponse();
+                reader = new StreamReader(response.GetResponseStream());
 
                 string line = reader.ReadLine();
                 while (line != null)
@@ -479,6 +481,11 @@ namespace FileClient
             catch (Exception ex)
             {
                 return ex.Message;
+            }
+            finally
+            {
+                if (reader != null) reader.Close();
+                if (response != null) response.Close();
             }
         }
 
@@ -509,7 +516,11 @@ namespace FileClient
                         // Field 3 of the parsed line is used as the name, and field 2 as the size.
                         string str_文件夹名称=pList[3] ;
                         //递归
-                        GetDirectorySize(ftpPath + str_文件夹名称, ref retrun_文件夹大小);
+                        _return_err = GetDirectorySize(ftpPath + str_文件夹名称 + "/", ref retrun_文件夹大小);
+                        if(_return_err!="")
+                        {
+                            return _return_err;
+                        }
                     }
                     else//说明是文件
                     {
