@@ -608,13 +608,12 @@ namespace service_Manage
             if (_err_下载 != "")
             {
                 MessageBox.Show(_err_下载);
-                panel_下载进度.Visible = false;
             }
             else
             {
                 MessageBox.Show("下载备份成功。");
-                panel_下载进度.Visible = false;
             }
+            panel_下载进度.Visible = false;
             btn_手工下载备份.Enabled = true;
         }
         private void btn_手工下载备份_EnabledChanged(object sender, EventArgs e)
