@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -55,9 +55,9 @@ namespace service_Manage.Tests
             timer.Start();
             MethodInfo main = typeof(global_Set).Assembly.EntryPoint;
             main.Invoke(null, new object[] { new[] { "FrmD_修改安全认证密码" } });
+            timer.Dispose();
             NoAccount();
             main.Invoke(null, new object[] { new string[0] });
-            timer.Dispose();
 
             Assert.Equal(new[] { "FrmD_修改安全认证密码:J1-安全密码" }, opened.Distinct());
             // with no argument 云备份管理 opens, and with no account set it says so and closes
