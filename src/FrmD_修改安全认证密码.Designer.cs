@@ -29,10 +29,10 @@ namespace service_Manage
         private void InitializeComponent()
         {
             this.lb_提示信息 = new System.Windows.Forms.Label();
-            this.lb_Name2 = new System.Windows.Forms.Label();
-            this.lb_Name1 = new System.Windows.Forms.Label();
-            this.txt_Name1 = new System.Windows.Forms.TextBox();
-            this.txt_Name2 = new System.Windows.Forms.TextBox();
+            this.lb_再次新密码 = new System.Windows.Forms.Label();
+            this.lb_新密码 = new System.Windows.Forms.Label();
+            this.txt_新密码 = new System.Windows.Forms.TextBox();
+            this.txt_再次新密码 = new System.Windows.Forms.TextBox();
             this.btn_取消 = new System.Windows.Forms.Button();
             this.btn_确定 = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
@@ -51,40 +51,40 @@ namespace service_Manage
             this.lb_提示信息.Text = "(默认密码:000)";
             this.lb_提示信息.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // lb_Name2
+            // lb_再次新密码
             // 
-            this.lb_Name2.Location = new System.Drawing.Point(11, 125);
-            this.lb_Name2.Name = "lb_Name2";
-            this.lb_Name2.Size = new System.Drawing.Size(77, 19);
-            this.lb_Name2.TabIndex = 9;
-            this.lb_Name2.Text = "再次新密码";
-            this.lb_Name2.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lb_再次新密码.Location = new System.Drawing.Point(11, 125);
+            this.lb_再次新密码.Name = "lb_再次新密码";
+            this.lb_再次新密码.Size = new System.Drawing.Size(77, 19);
+            this.lb_再次新密码.TabIndex = 9;
+            this.lb_再次新密码.Text = "再次新密码";
+            this.lb_再次新密码.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
-            // lb_Name1
+            // lb_新密码
             // 
-            this.lb_Name1.Location = new System.Drawing.Point(11, 96);
-            this.lb_Name1.Name = "lb_Name1";
-            this.lb_Name1.Size = new System.Drawing.Size(77, 19);
-            this.lb_Name1.TabIndex = 8;
-            this.lb_Name1.Text = "输入新密码";
-            this.lb_Name1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lb_新密码.Location = new System.Drawing.Point(11, 96);
+            this.lb_新密码.Name = "lb_新密码";
+            this.lb_新密码.Size = new System.Drawing.Size(77, 19);
+            this.lb_新密码.TabIndex = 8;
+            this.lb_新密码.Text = "输入新密码";
+            this.lb_新密码.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             // 
-            // txt_Name1
+            // txt_新密码
             // 
-            this.txt_Name1.Location = new System.Drawing.Point(94, 94);
-            this.txt_Name1.Name = "txt_Name1";
-            this.txt_Name1.PasswordChar = '*';
-            this.txt_Name1.Size = new System.Drawing.Size(161, 21);
-            this.txt_Name1.TabIndex = 0;
+            this.txt_新密码.Location = new System.Drawing.Point(94, 94);
+            this.txt_新密码.Name = "txt_新密码";
+            this.txt_新密码.PasswordChar = '*';
+            this.txt_新密码.Size = new System.Drawing.Size(161, 21);
+            this.txt_新密码.TabIndex = 0;
             // 
-            // txt_Name2
+            // txt_再次新密码
             // 
-            this.txt_Name2.Location = new System.Drawing.Point(94, 121);
-            this.txt_Name2.Name = "txt_Name2";
-            this.txt_Name2.PasswordChar = '*';
-            this.txt_Name2.Size = new System.Drawing.Size(161, 21);
-            this.txt_Name2.TabIndex = 1;
-            this.txt_Name2.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txt_Name2_KeyDown);
+            this.txt_再次新密码.Location = new System.Drawing.Point(94, 121);
+            this.txt_再次新密码.Name = "txt_再次新密码";
+            this.txt_再次新密码.PasswordChar = '*';
+            this.txt_再次新密码.Size = new System.Drawing.Size(161, 21);
+            this.txt_再次新密码.TabIndex = 1;
+            this.txt_再次新密码.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txt_再次新密码_KeyDown);
             // 
             // btn_取消
             // 
@@ -145,13 +145,13 @@ namespace service_Manage
             this.Controls.Add(this.label1);
             this.Controls.Add(this.btn_取消);
             this.Controls.Add(this.btn_确定);
-            this.Controls.Add(this.txt_Name2);
+            this.Controls.Add(this.txt_再次新密码);
             this.Controls.Add(this.txt_原密码);
-            this.Controls.Add(this.txt_Name1);
+            this.Controls.Add(this.txt_新密码);
             this.Controls.Add(this.lb_提示信息);
-            this.Controls.Add(this.lb_Name2);
+            this.Controls.Add(this.lb_再次新密码);
             this.Controls.Add(this.label2);
-            this.Controls.Add(this.lb_Name1);
+            this.Controls.Add(this.lb_新密码);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -167,10 +167,10 @@ namespace service_Manage
         #endregion
 
         public System.Windows.Forms.Label lb_提示信息;
-        private System.Windows.Forms.Label lb_Name2;
-        private System.Windows.Forms.Label lb_Name1;
-        private System.Windows.Forms.TextBox txt_Name1;
-        private System.Windows.Forms.TextBox txt_Name2;
+        private System.Windows.Forms.Label lb_再次新密码;
+        private System.Windows.Forms.Label lb_新密码;
+        private System.Windows.Forms.TextBox txt_新密码;
+        private System.Windows.Forms.TextBox txt_再次新密码;
         private System.Windows.Forms.Button btn_取消;
         private System.Windows.Forms.Button btn_确定;
         private System.Windows.Forms.Label label1;

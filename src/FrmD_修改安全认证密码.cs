@@ -20,20 +20,20 @@ namespace service_Manage
         {
             // Whitespace-only input is rejected, but the text is stored untrimmed, so leading and
             // trailing spaces become part of the password.
-            if (txt_Name1.Text.Trim() == "")
+            if (txt_新密码.Text.Trim() == "")
             {
                 MessageBox.Show("密码不允许为空");
-                txt_Name1.Focus();
+                txt_新密码.Focus();
                 return;
             }
-            if (txt_Name1.Text != txt_Name2.Text)
+            if (txt_新密码.Text != txt_再次新密码.Text)
             {
                 MessageBox.Show("两次新密码不相同");
-                txt_Name1.Focus();
+                txt_新密码.Focus();
                 return;
             }
 
-            global_Set.Cloud_用户安全密码 = txt_Name1.Text;
+            global_Set.Cloud_用户安全密码 = txt_新密码.Text;
             //保存到文件。
             if (!global_Set.SaveAll_LocalSetting())
             {
@@ -51,7 +51,7 @@ namespace service_Manage
             Close();
         }
 
-        private void txt_Name2_KeyDown(object sender, KeyEventArgs e)
+        private void txt_再次新密码_KeyDown(object sender, KeyEventArgs e)
         {
             // Pressing Enter in the confirm box submits the form.
             if (e.KeyCode == Keys.Enter)

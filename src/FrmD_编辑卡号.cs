@@ -82,7 +82,7 @@ namespace service_Manage
             // would otherwise not show.
             this.txt_卡号测试.Refresh();
             string _return_Err="";
-            List<CloudServerInfo> ListRetail = Biz_Common.Get_UserCloudServers(
+            List<CloudServerInfo> li_能提供备份服务的服务器ip = Biz_Common.Get_UserCloudServers(
                 this.txt_新海卡号.Text,this.txt_新海密码.Text
                 , ref _return_Err);
             // A non-empty error means the test failed, and OK is left as it was.
@@ -95,9 +95,9 @@ namespace service_Manage
             this.txt_卡号测试.Text += "显示查询结果...";
             this.txt_卡号测试.Refresh();
             System.Threading.Thread.Sleep(100);
-            if (ListRetail != null)
+            if (li_能提供备份服务的服务器ip != null)
             {
-                this.txt_卡号测试.Text += "网络备份地址个数 = " + ListRetail.Count.ToString() + " 个\r\n";
+                this.txt_卡号测试.Text += "网络备份地址个数 = " + li_能提供备份服务的服务器ip.Count.ToString() + " 个\r\n";
             }
             // After an edit has disabled OK, a successful test is the only thing that enables it
             // again, so the values accepted are the ones last tested.

@@ -19,7 +19,7 @@ namespace service_Manage
         private Button btn_删除备份;
         private BackgroundWorker backgroundWorker_刷新云备份;
         private BackgroundWorker backgroundWorker_备份到云;
-        private Label lb_;
+        private Label lb_Caption;
         private TabControl tabControl_Main;
         private TabPage tabPage_备份;
         private TabPage tabPage_还原;
@@ -94,7 +94,7 @@ namespace service_Manage
             btn_删除备份 = new Button();
             backgroundWorker_刷新云备份 = new BackgroundWorker();
             backgroundWorker_备份到云 = new BackgroundWorker();
-            lb_ = new Label();
+            lb_Caption = new Label();
             tabControl_Main = new TabControl();
             tabPage_备份 = new TabPage();
             cb_卡号列表_备份 = new ComboBox();
@@ -225,14 +225,14 @@ namespace service_Manage
             // backgroundWorker_备份到云
             backgroundWorker_备份到云.DoWork += new DoWorkEventHandler(backgroundWorker_备份到云_DoWork);
             backgroundWorker_备份到云.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_备份到云_RunWorkerCompleted);
-            // lb_
-            lb_.AutoSize = true;
-            lb_.Font = new Font("宋体", 15F, FontStyle.Bold, GraphicsUnit.Point, 134);
-            lb_.Location = new Point(208, 31);
-            lb_.Name = "lb_";
-            lb_.Size = new Size(114, 20);
-            lb_.TabIndex = 5;
-            lb_.Text = "云备份管理";
+            // lb_Caption
+            lb_Caption.AutoSize = true;
+            lb_Caption.Font = new Font("宋体", 15F, FontStyle.Bold, GraphicsUnit.Point, 134);
+            lb_Caption.Location = new Point(208, 31);
+            lb_Caption.Name = "lb_Caption";
+            lb_Caption.Size = new Size(114, 20);
+            lb_Caption.TabIndex = 5;
+            lb_Caption.Text = "云备份管理";
             // tabControl_Main
             tabControl_Main.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             tabControl_Main.Controls.Add(tabPage_备份);
@@ -428,7 +428,7 @@ namespace service_Manage
             ClientSize = new Size(603, 452);
             Controls.Add(tabControl_Main);
             Controls.Add(btn_关闭);
-            Controls.Add(lb_);
+            Controls.Add(lb_Caption);
             Icon = (Icon)resources.GetObject("$this.Icon");
             Name = "Frm_管理互联网备份";
             StartPosition = FormStartPosition.CenterScreen;

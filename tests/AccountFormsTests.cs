@@ -37,8 +37,8 @@ namespace service_Manage.Tests
         {
             Ui.Reset();
             FrmD_修改安全认证密码 saving = Ui.Open<FrmD_修改安全认证密码>();
-            Ui.SetText(saving, "txt_Name1", "J1-安全密码");
-            Ui.SetText(saving, "txt_Name2", "J1-安全密码");
+            Ui.SetText(saving, "txt_新密码", "J1-安全密码");
+            Ui.SetText(saving, "txt_再次新密码", "J1-安全密码");
             Ui.Click(saving, "btn_确定");
             global_Set.Cloud_用户安全密码 = "not loaded";
 
@@ -195,15 +195,15 @@ namespace service_Manage.Tests
             FrmD_修改安全认证密码 form = Ui.Open<FrmD_修改安全认证密码>();
             Assert.Equal("old", Ui.Get<TextBox>(form, "txt_原密码").Text);
 
-            Ui.SetText(form, "txt_Name1", " ");
+            Ui.SetText(form, "txt_新密码", " ");
             Ui.Click(form, "btn_确定");
-            Ui.SetText(form, "txt_Name1", "new1");
-            Ui.SetText(form, "txt_Name2", "new2");
+            Ui.SetText(form, "txt_新密码", "new1");
+            Ui.SetText(form, "txt_再次新密码", "new2");
             Ui.Click(form, "btn_确定");
             Assert.Equal(new[] { "密码不允许为空", "两次新密码不相同" }, Ui.Messages);
             Assert.Equal("old", global_Set.Cloud_用户安全密码);
 
-            Ui.SetText(form, "txt_Name2", "new1");
+            Ui.SetText(form, "txt_再次新密码", "new1");
             Ui.Click(form, "btn_确定");
 
             Assert.Equal(DialogResult.OK, form.DialogResult);
