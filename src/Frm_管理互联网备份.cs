@@ -547,7 +547,7 @@ namespace service_Manage
 
         private void backgroundWorker_刷新云备份_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            DataTable dt = retrun_过滤云文件列表(_Dt_备份列表);
+            DataTable dt = return_过滤云文件列表(_Dt_备份列表);
             dgv_云文件列表.DataSource = dt;
             btn_刷新列表.Enabled = true;
             if (_Err_云备份 != "")
@@ -892,7 +892,7 @@ namespace service_Manage
         /// <summary>
         /// 按那个日期过滤高表数据
         /// </summary>
-        private DataTable retrun_过滤云文件列表(DataTable dt)
+        private DataTable return_过滤云文件列表(DataTable dt)
         {
             if (dt == null)
             { return null; }

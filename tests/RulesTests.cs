@@ -151,7 +151,7 @@ namespace service_Manage.Tests
             global_Set.Cloud_卡号 = "";
             Frm_管理互联网备份 form = new Frm_管理互联网备份();
             form.Show();
-            MethodInfo filter = typeof(Frm_管理互联网备份).GetMethod("retrun_过滤云文件列表", BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo filter = typeof(Frm_管理互联网备份).GetMethod("return_过滤云文件列表", BindingFlags.Instance | BindingFlags.NonPublic);
             ComboBox condition = Ui.Get<ComboBox>(form, "cb_日期条件");
             Func<enum_日期条件, string> kept = c =>
             {

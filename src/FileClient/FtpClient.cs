@@ -493,7 +493,7 @@ namespace FileClient
         /// 获取文件夹大小
         /// </summary>
         /// <returns></returns>
-        public string GetDirectorySize(string ftpPath, ref decimal retrun_文件夹大小)
+        public string GetDirectorySize(string ftpPath, ref decimal return_文件夹大小)
         {
             string[] fileList=null;
 
@@ -516,7 +516,7 @@ namespace FileClient
                         // Field 3 of the parsed line is used as the name, and field 2 as the size.
                         string str_文件夹名称=pList[3] ;
                         //递归
-                        _return_err = GetDirectorySize(ftpPath + str_文件夹名称 + "/", ref retrun_文件夹大小);
+                        _return_err = GetDirectorySize(ftpPath + str_文件夹名称 + "/", ref return_文件夹大小);
                         if(_return_err!="")
                         {
                             return _return_err;
@@ -536,7 +536,7 @@ namespace FileClient
                         // Sizes are summed in megabytes: 5242880 bytes adds 5.
                         d_文件大小 = d_文件大小 / (1024 * 1024);
 
-                        retrun_文件夹大小 += d_文件大小;
+                        return_文件夹大小 += d_文件大小;
                     }
                 }
             }
