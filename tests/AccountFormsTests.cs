@@ -33,12 +33,12 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J1_the_start_opens_the_named_window_with_what_the_last_window_saved()
+        public void The_start_opens_the_named_window_with_what_the_last_window_saved()
         {
             Ui.Reset();
             FrmD_修改安全认证密码 saving = Ui.Open<FrmD_修改安全认证密码>();
-            Ui.SetText(saving, "txt_新密码", "J1-安全密码");
-            Ui.SetText(saving, "txt_再次新密码", "J1-安全密码");
+            Ui.SetText(saving, "txt_新密码", "新安全密码");
+            Ui.SetText(saving, "txt_再次新密码", "新安全密码");
             Ui.Click(saving, "btn_确定");
             global_Set.Cloud_用户安全密码 = "not loaded";
 
@@ -59,13 +59,13 @@ namespace service_Manage.Tests
             NoAccount();
             main.Invoke(null, new object[] { new string[0] });
 
-            Assert.Equal(new[] { "FrmD_修改安全认证密码:J1-安全密码" }, opened.Distinct());
+            Assert.Equal(new[] { "FrmD_修改安全认证密码:新安全密码" }, opened.Distinct());
             // with no argument 云备份管理 opens, and with no account set it says so and closes
             Assert.Equal(new[] { "云备份账号未设置" }, Ui.Messages);
         }
 
         [Fact]
-        public void J2_卡号设置_single_account_is_tested_then_saved()
+        public void 卡号设置_single_account_is_tested_then_saved()
         {
             Ui.Reset();
             NoAccount();
@@ -90,11 +90,11 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J2_卡号设置_multi_account_adds_modifies_removes_and_saves()
+        public void 卡号设置_multi_account_adds_modifies_removes_and_saves()
         {
             Ui.Reset();
             NoAccount();
-            string database1 = Db.Create("J2a_"), database2 = Db.Create("J2b_"), database3 = Db.Create("J2c_");
+            string database1 = Db.Create("card_a_"), database2 = Db.Create("card_b_"), database3 = Db.Create("card_c_");
             FrmEdit_云备份服务 form = Ui.Open<FrmEdit_云备份服务>();
             Label title = Ui.Get<Label>(form, "label2");
             typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -130,7 +130,7 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J2_卡号设置_refuses_an_account_without_database_name()
+        public void 卡号设置_refuses_an_account_without_database_name()
         {
             Ui.Reset();
             string flag = global_Set._str_多账号标志;
@@ -152,10 +152,10 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J3_编辑卡号_tests_the_card_and_lists_the_user_databases()
+        public void 编辑卡号_tests_the_card_and_lists_the_user_databases()
         {
             Ui.Reset();
-            string database = Db.Create("J3_");
+            string database = Db.Create("card_");
             FrmD_编辑卡号 dialog = Ui.Open<FrmD_编辑卡号>();
             FillCard(dialog, "10001", "pw10001", database);
 
@@ -169,7 +169,7 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J3_编辑卡号_refuses_a_short_card_or_password_a_comma_in_either_and_an_unrefreshed_list()
+        public void 编辑卡号_refuses_a_short_card_or_password_a_comma_in_either_and_an_unrefreshed_list()
         {
             Ui.Reset();
             FrmD_编辑卡号 dialog = Ui.Open<FrmD_编辑卡号>();
@@ -188,7 +188,7 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J4_用户安全密码_saves_the_new_password_and_refuses_empty_or_differing_entries()
+        public void 用户安全密码_saves_the_new_password_and_refuses_empty_or_differing_entries()
         {
             Ui.Reset();
             global_Set.Cloud_用户安全密码 = "old";

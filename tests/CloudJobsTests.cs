@@ -62,9 +62,9 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J5_开始备份_puts_the_archive_on_every_server_of_the_card()
+        public void 开始备份_puts_the_archive_on_every_server_of_the_card()
         {
-            string database = Db.Create("J5_", "a", "b");
+            string database = Db.Create("backup_", "a", "b");
             Frm_管理互联网备份 form = BackedUp(database);
 
             string log = Ui.Get<TextBox>(form, "txt_日志_云备份").Text;
@@ -78,11 +78,11 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J5_所有账号_backs_up_each_card_to_its_enabled_servers()
+        public void 所有账号_backs_up_each_card_to_its_enabled_servers()
         {
             Ui.Reset();
-            string database1 = Db.Create("J5a_", "a");
-            string database2 = Db.Create("J5b_", "b");
+            string database1 = Db.Create("all_cards_a_", "a");
+            string database2 = Db.Create("all_cards_b_", "b");
             string flag = global_Set._str_多账号标志;
             global_Set.Cloud_卡号 = flag + ",10001,20002";
             global_Set.Cloud_密码 = flag + ",pw10001,pw20002";
@@ -104,9 +104,9 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J6_查询_lists_the_backups_newest_first()
+        public void 查询_lists_the_backups_newest_first()
         {
-            string database = Db.Create("J6_", "a");
+            string database = Db.Create("query_", "a");
             Frm_管理互联网备份 form = BackedUp(database);
 
             DataGridView grid = Query(form, enum_日期条件.最近7天);
@@ -122,9 +122,9 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J7_手工下载备份_saves_the_chosen_backup()
+        public void 手工下载备份_saves_the_chosen_backup()
         {
-            string database = Db.Create("J7_", "a");
+            string database = Db.Create("download_", "a");
             Frm_管理互联网备份 form = BackedUp(database);
             DataGridView grid = Query(form, enum_日期条件.全部);
             Choose(grid, database);
@@ -146,9 +146,9 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J8_开始还原_brings_the_database_back_and_refuses_a_wrong_password_or_a_database_in_use()
+        public void 开始还原_brings_the_database_back_and_refuses_a_wrong_password_or_a_database_in_use()
         {
-            string database = Db.Create("J8_", "a", "b");
+            string database = Db.Create("restore_", "a", "b");
             Frm_管理互联网备份 form = BackedUp(database);
             Db.Scalar(database, "insert into t(name) values ('c')");
             DataGridView grid = Query(form, enum_日期条件.全部);
@@ -181,9 +181,9 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J9_删除备份文件_removes_the_chosen_backup_but_not_below_four_rows()
+        public void 删除备份文件_removes_the_chosen_backup_but_not_below_four_rows()
         {
-            string database = Db.Create("J9_", "a");
+            string database = Db.Create("delete_", "a");
             Frm_管理互联网备份 form = BackedUp(database);
             DataGridView grid = Query(form, enum_日期条件.全部);
             while (grid.Rows.Count < 4)
@@ -214,9 +214,9 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J10_清除本数据库的连接_ends_the_other_sessions_so_the_restore_goes_through()
+        public void 清除本数据库的连接_ends_the_other_sessions_so_the_restore_goes_through()
         {
-            string database = Db.Create("J10_", "a");
+            string database = Db.Create("connections_", "a");
             Frm_管理互联网备份 form = BackedUp(database);
             DataGridView grid = Query(form, enum_日期条件.全部);
             Choose(grid, database);

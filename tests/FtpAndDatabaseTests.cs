@@ -27,7 +27,7 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J11_Ftp_Test_uploads_with_progress_and_cancel_lists_and_downloads()
+        public void Ftp_Test_uploads_with_progress_and_cancel_lists_and_downloads()
         {
             Ui.Reset();
             Ftp_Test form = Ui.Open<Ftp_Test>();
@@ -38,7 +38,7 @@ namespace service_Manage.Tests
             Ui.SetText(form, "txt_user", "bak1");
             Ui.SetText(form, "txt_password", "ftp1pw");
             Ui.SetText(form, "txt_ftpPath", "\\");
-            string name = "J11_" + DateTime.Now.Ticks + ".bin";
+            string name = "upload_" + DateTime.Now.Ticks + ".bin";
             string local = LocalFile(name, 300000);
             int finished = 0;   // transfers that reached 100%
             foreach (string worker in new[] { "backgroundWorker_上传", "backgroundWorker_下载" })
@@ -58,7 +58,7 @@ namespace service_Manage.Tests
             Assert.Equal(new[] { "上传完毕", "上传完毕" }, Ui.Messages);
             Assert.Equal(2, finished);
 
-            string big = LocalFile("J11_big_" + DateTime.Now.Ticks + ".bin", 5000000);
+            string big = LocalFile("upload_big_" + DateTime.Now.Ticks + ".bin", 5000000);
             Ui.SetText(form, "txt_上传_本地文件全路径", big);
             Ui.Click(form, "btn_上传");
             Ui.Click(form, "btn_取消上传");
@@ -93,7 +93,7 @@ namespace service_Manage.Tests
         [Fact]
         public void GetDirectorySize_adds_the_files_of_folders_nested_two_deep()
         {
-            string top = "J11d_" + DateTime.Now.Ticks;
+            string top = "folder_" + DateTime.Now.Ticks;
             Directory.CreateDirectory(Path.Combine(FtpData, "bak1", top, "a", "b"));
             File.WriteAllBytes(Path.Combine(FtpData, "bak1", top, "f.bin"), new byte[1048576]);
             File.WriteAllBytes(Path.Combine(FtpData, "bak1", top, "a", "b", "g.bin"), new byte[2097152]);
@@ -111,9 +111,9 @@ namespace service_Manage.Tests
         }
 
         [Fact]
-        public void J12_DBConnect_queries_changes_and_transactions_on_SQL_Server()
+        public void DBConnect_queries_changes_and_transactions_on_SQL_Server()
         {
-            DBConnect db = Connect(Db.Create("J12_"));
+            DBConnect db = Connect(Db.Create("dbconnect_"));
             Assert.True(db.ExecuteSQL("create table p (id int identity(1,1) primary key, name nvarchar(50), price decimal(18,2), d datetime, img image)"));
             int autoID = 0;
             Assert.True(db.ExecuteSQL("insert into p(name, price, d) values (N'苹果', 1.5, '2014-12-18 10:30:00')", ref autoID));
