@@ -22,8 +22,7 @@ namespace service_Manage
             if (szType == "System.DBNull") { return 0; }
             try
             {
-                decimal d = decimal.Parse(obj1.ToString());
-                return d;
+                return decimal.Parse(obj1.ToString());
             }
             catch
             {
@@ -42,8 +41,7 @@ namespace service_Manage
             if (szType == "System.DBNull") { return 0; }
             try
             {
-                int d = int.Parse(obj1.ToString());
-                return d;
+                return int.Parse(obj1.ToString());
             }
             catch
             {
@@ -203,7 +201,7 @@ namespace service_Manage
         public static double ToDouble(object obj1,string dateFormat)
         {
             if (obj1 == null) { return 0; }
-            string szType = obj1.GetType().Name.ToString();
+            string szType = obj1.GetType().Name;
             // The check uses the exact runtime type name, so subclasses of TextBox or
             // DateTimePicker fall through and return 0. MyComboBox is accepted by name and cast to
             // ComboBox.
@@ -242,7 +240,7 @@ namespace service_Manage
         public static int ToInt(object obj1, string dateFormat)
         {
             if (obj1 == null) { return 0; }
-            string szType = obj1.GetType().Name.ToString();
+            string szType = obj1.GetType().Name;
             if (szType == "TextBox") { return strToInt(((TextBox)obj1).Text.Trim()); }
             if (szType == "ComboBox" || szType == "MyComboBox")
             {

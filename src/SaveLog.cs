@@ -79,8 +79,7 @@ namespace service_Manage
                 if (SqlType == SqlLogType.Error)
                     strSqlType = "(错误SQL) ";
 
-                string str1 = strSqlType + StackTraceInf();
-                listStack.Add(str1);
+                listStack.Add(strSqlType + StackTraceInf());
                 if (listStack.Count > 50)
                 {
                     listStack.RemoveAt(0);

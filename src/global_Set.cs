@@ -76,8 +76,8 @@ namespace service_Manage
             }
             catch (System.Exception exp)
             {
-                string _sStr_ = "保存设置文件时发生异常:" + exp.Message;
-                SaveLog.Write_App(_sStr_, true);
+                string str = "保存设置文件时发生异常:" + exp.Message;
+                SaveLog.Write_App(str, true);
                 return false;
             }
         }

@@ -25,8 +25,7 @@ namespace service_Manage
         /// </summary>
         private static string formatargs(string arg)
         {
-            string parg = "\"" + arg + new string('\\', arg.Length - arg.TrimEnd('\\').Length) + "\"";
-            return parg;
+            return "\"" + arg + new string('\\', arg.Length - arg.TrimEnd('\\').Length) + "\"";
         }
 
         /// <summary>

@@ -86,8 +86,7 @@ namespace service_Manage
         /// </summary>
         public static int GetCount(Type myType)
         {
-            int n = Enum.GetValues(myType).Length;
-            return n;
+            return Enum.GetValues(myType).Length;
         }
 
         /// <summary>
@@ -116,7 +115,7 @@ namespace service_Manage
         /// </summary>
         public static void DataBindings(Object obj, Type myType)
         {
-            string szType = obj.GetType().Name.ToString();
+            string szType = obj.GetType().Name;
 
             // An exact type-name check means subclasses of ComboBox are ignored.
             if (szType == "ComboBox")

@@ -756,17 +756,17 @@ namespace service_Manage.Database
                 int result = 0;
                 if (global_Set.isAccessDatabase)
                 {
-                    OleDbDataAdapter builder = (OleDbDataAdapter)dbAdapterBase;
-                    OleDbCommandBuilder myCommandBuilder = new OleDbCommandBuilder(builder);
-                    result = builder.Update(dtNewData);
-                    builder.Dispose();
+                    OleDbDataAdapter adapter = (OleDbDataAdapter)dbAdapterBase;
+                    OleDbCommandBuilder myCommandBuilder = new OleDbCommandBuilder(adapter);
+                    result = adapter.Update(dtNewData);
+                    adapter.Dispose();
                 }
                 else
                 {
-                    SqlDataAdapter builder = (SqlDataAdapter)dbAdapterBase;
-                    SqlCommandBuilder myCommandBuilder = new SqlCommandBuilder(builder);
-                    result = builder.Update(dtNewData);
-                    builder.Dispose();
+                    SqlDataAdapter adapter = (SqlDataAdapter)dbAdapterBase;
+                    SqlCommandBuilder myCommandBuilder = new SqlCommandBuilder(adapter);
+                    result = adapter.Update(dtNewData);
+                    adapter.Dispose();
                 }
                 SaveLog.Write_Sql(strSql, SqlLogType.OK_Edit);
                 return result;
@@ -820,8 +820,7 @@ namespace service_Manage.Database
             try
             {
                 updateDa.UpdateCommand = sqlComm;
-                bool result = updateDa.UpdateCommand.ExecuteNonQuery() == 1;
-                return result;
+                return updateDa.UpdateCommand.ExecuteNonQuery() == 1;
             }
             catch (System.Exception ex)
             {
